@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CommonNotice : MonoBehaviour
+{
+    [SerializeField] private Text notiString_;
+    [SerializeField] private RectTransform notiRect_;
+
+    public void NoticeOption(string _value)
+    {
+        SoundManager.s_Inst.PlayEffect(Camera.main.transform.localPosition, "Sounds/Error");
+        gameObject.SetActive(true);
+        notiString_.text = _value;
+        Invoke("DisableNotice", 1.5f);
+
+        float _widthRate = (notiString_.preferredWidth);
+        float _value2 = 75.0f + _widthRate;
+        notiRect_.sizeDelta = new Vector2(_value2, 100);
+    }
+
+    public void DisableNotice()
+    {
+        gameObject.SetActive(false);
+    }
+}
