@@ -119,10 +119,10 @@ public class GameManager : MonoBehaviour
 
                     var jsonData = SimpleJSON.JSON.Parse( results );
 
-                    GameDataManager.Instance.SetClientAppConfig( moregame: int.Parse( jsonData[ "moregame" ].Value ),
-                                                                 review: int.Parse( jsonData[ "Review" ].Value ),
-                                                                 interAd: int.Parse( jsonData[ "interad" ].Value ),
-                                                                 adActive: int.Parse( jsonData[ "ad_active" ].Value ) );
+                    GameDataManager.Instance.SetClientAppConfig( _moreGame: int.Parse( jsonData[ "moregame" ].Value ),
+                                                                 _review: int.Parse( jsonData[ "Review" ].Value ),
+                                                                 _interad: int.Parse( jsonData[ "interad" ].Value ),
+                                                                 _ads: int.Parse( jsonData[ "ad_active" ].Value ) );
                 }
             } );
         //##############################################################################################################################
@@ -264,11 +264,11 @@ public class GameManager : MonoBehaviour
         {
             if(GameDataManager.Instance.CurrentTimeBonusRatio == 1.0f)
             {
-                SoundManager.s_Inst.PlayBGM("Sounds/lobby_bgm");
+                SoundManager.s_Inst.PlayBGM("Sounds/lobby_bgm", true);
             }
             else
             {
-                SoundManager.s_Inst.PlayBGM("Sounds/Boost_bgm");
+                SoundManager.s_Inst.PlayBGM("Sounds/Boost_bgm", true);
             }
             
         }

@@ -60,7 +60,7 @@ public class RankPopup : MonoBehaviour
 				}
 				double localScore = double.Parse(parent["accPoint"].ToString());
 				string unitText = string.Empty;
-				string goldText = Utils.TranslateGoldWrite(localScore, out unitText);
+				string goldText = Utils.TranslateGoldWrite(localScore, ref unitText);
 				myRankGold_.text = goldText + unitText;
 				if (parent.ContainsKey("top"))
 				{
@@ -77,7 +77,7 @@ public class RankPopup : MonoBehaviour
 						// string rather than throwing.
 						string nickname = string.Format("{0}", childObject["nickname"]);
 						localScore = double.Parse(childObject["accPoint"].ToString());
-						goldText = Utils.TranslateGoldWrite(localScore, out unitText);
+						goldText = Utils.TranslateGoldWrite(localScore, ref unitText);
 
 
 						rankItme.InitRankingItem(int.Parse(childObject["rank"].ToString()), nickname, goldText + unitText);

@@ -257,7 +257,7 @@ public class RewardPopup : MonoBehaviour
 			// example, 3 actors at 10 per second with 14400 gives 432000.
 			maxEnergy *= rewardGoods_;
 			string unitText = string.Empty;
-			var goldText = Utils.TranslateGoldWrite(maxEnergy, out unitText);
+			var goldText = Utils.TranslateGoldWrite(maxEnergy, ref unitText);
 			// Durations under 20000 use the 4-hour card, and anything larger uses the 1-day card.
 			if(rewardGoods_ < 20000)
 			{
@@ -274,7 +274,7 @@ public class RewardPopup : MonoBehaviour
 		{
 			rewardObject_[2].SetActive(true);
 			string unitText = string.Empty;
-			var goldText = Utils.TranslateGoldWrite(rewardGoods_, out unitText);
+			var goldText = Utils.TranslateGoldWrite(rewardGoods_, ref unitText);
 			energyCountText_.text = string.Format("Energy {0}{1}", goldText , unitText);
 		}
 		else if (rewardType == Defines.REWARD_TYPE.EARNINGS)

@@ -2,7 +2,6 @@ using System;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using GameEnum;
 /// <summary>
 /// Holding slot for one actor. Shows a tube that opens after a delay, tracks whether its actor is
 /// on the track, and plays compare and merge effects.
