@@ -139,11 +139,10 @@ namespace Host
             int k = 0, hash = typeName.IndexOf('#');
             if (hash >= 0) { k = int.Parse(typeName.Substring(hash + 1)); typeName = typeName.Substring(0, hash); }
             Type type = typeof(GameManager).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName);
-            List<MonoBehaviour> found = new List<MonoBehaviour>();
-            if (type != null)
-                foreach (GameObject go in EngineHost.Hierarchy())
-                    if (go.activeInHierarchy && go.GetComponent<MonoBehaviour>() != null)
-                        found.AddRange(Components(go).Where(c => type.IsInstanceOfType(c) && c.isActiveAndEnabled));
+            List<GameObject> order = EngineHost.Hierarchy();
+            List<MonoBehaviour> found = EngineHost.Components<MonoBehaviour>()
+                .Where(c => type != null && type.IsInstanceOfType(c) && c.isActiveAndEnabled)
+                .OrderBy(c => order.IndexOf(c.gameObject)).ToList();
             if (found.Count <= k)
             {
                 EngineHost.Print("[host] no active " + typeName + "#" + k);
@@ -155,14 +154,6 @@ namespace Host
             try { m.Invoke(found[k], args); }
             catch (TargetInvocationException e) { EngineHost.ReportError(e); }
             Frames(1);
-        }
-
-        static IEnumerable<MonoBehaviour> Components(GameObject go)
-        {
-            List<MonoBehaviour> list = new List<MonoBehaviour>();
-            foreach (MonoBehaviour mb in EngineHost.Components<MonoBehaviour>())
-                if (mb.gameObject == go) list.Add(mb);
-            return list;
         }
 
         static object Convert(string value, Type type)

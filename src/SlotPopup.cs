@@ -214,14 +214,15 @@ public class SlotPopup : MonoBehaviour
             {
                 slotRollingAni_.Play("Slot_start");
                 SLOT_REWARD reward = GetRandomReward();
+                SLOT_REWARD icon = reward;
 
                 // Both warp results use the WARP_DAY icon.
-                if (reward >= SLOT_REWARD.WARP_DAY)
+                if (icon >= SLOT_REWARD.WARP_DAY)
                 {
-                    reward = SLOT_REWARD.WARP_DAY;
+                    icon = SLOT_REWARD.WARP_DAY;
                 }
 
-                rewardIcon_.sprite = rewardIconSprite_[(int)reward];
+                rewardIcon_.sprite = rewardIconSprite_[(int)icon];
                 rewardIcon_.SetNativeSize();
                 DOTween.Sequence().AppendInterval(2.5f)
                 .OnComplete(() =>
