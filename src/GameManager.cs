@@ -968,14 +968,7 @@ public class GameManager : MonoBehaviour
         {
             inputProcess_ = true;
         }
-        // The idle timestamp keeps being refreshed only while no touch has ever been registered.
-        // After the first single touch, inputProcess_ stays true, and IsNoneInputTime stops
-        // advancing.
-        if( Input.touchCount == 0 && !inputProcess_)
-        {
-            inputProcess_ = false;
-            inputNoneTime_ = Time.time;
-        }
+        // After the first single touch, inputProcess_ stays true; IsNoneInputTime stays the start time.
 
         if (Input.touchCount == 1 && null == selectSlot_)   //터지체크를 했을때 선택된 슬롯이 이미 있으면 안함
         {
