@@ -379,13 +379,12 @@ public class GameUIManager : MonoBehaviour
                 break;
             }
 
-            if (prevLevelData == null)
-                prevLevelData = GameDataManager.Instance.PlayerPrevLevelData();
+            prevLevelData = GameDataManager.Instance.PlayerPrevLevelData();
 
             // Experience and the level's range are both measured from the previous level's
             // threshold. For example, thresholds of 100 and 250 with 180 total experience give
             // (180-100)/(250-100) ≈ 0.53.
-            fCurrentExp -= prevLevelData.levelUpExp_;
+            fCurrentExp = GameDataManager.Instance.CurrentPlayerExp - prevLevelData.levelUpExp_;
             fLevelMaxExp = GameManager.Instance_.CurrentLevelInfo.levelUpExp_ - prevLevelData.levelUpExp_;
             GageFillamount(0.1f);
             fExperience = (float)(fCurrentExp / fLevelMaxExp);

@@ -12,10 +12,66 @@ namespace Game.Tests
             string screen = Game.Show();
             Assert.Contains("popups: policy", screen);
             Assert.Contains("playerLevel_: 1", screen);
+            Assert.Contains("currentGold_: 100", screen);
+            Assert.Contains("currentGem_: 10", screen);
+            Assert.Contains("bottomBuyGold_0: 5", screen);
             Assert.Equal(15, Manager.GetStandBySlotList.Count);
             Assert.Equal(4, Manager.GetStandBySlotList.FindAll(s => s.isActiveAndEnabled).Count);
             Assert.Equal("Sounds/lobby_bgm", SoundManager.s_Inst._CurrBGM);
             Assert.Contains("[push] all cancelled", Output.ToString());
+        }
+
+        [Fact]
+        public void AcceptingThePolicyOpensTheGuideAndItsLinkOpensThePage()
+        {
+            Boot();
+            Do("click GameUIManager.OnClickPolicyText", "click GameUIManager.OnClickPolicyPopup true");
+            Assert.Contains("[url] https://docs.sample-studio.example/privacy-policy-en", Output.ToString());
+            Assert.True(Data.IsPolicyAccept);
+            Assert.True(Data.IsGuide);
+            Assert.Equal(0, Data.GuideStep);
+            Assert.Contains("popups: guide page 0", Game.Show());
+        }
+
+        [Fact]
+        public void DecliningThePolicyEndsTheRun()
+        {
+            Boot();
+            Do("click GameUIManager.OnClickPolicyPopup false");
+            Assert.True(Game.Ended);
+            Assert.False(Data.IsPolicyAccept);
+        }
+
+        [Fact]
+        public void GuidePhaseOneLeadsThroughMergesTrackAndShopToItsEnd()
+        {
+            Boot();
+            Do("click GameUIManager.OnClickPolicyPopup true", "click PlayGuide.OnClickFristPage", "click PlayGuide.OnSecondPage",
+               "click PlayGuide.OnSecondPage", "wait 0.5", "drag slot 2 slot 1", "wait 1", "click CommonPopup.OnClickClose", "wait 0.5",
+               "drag slot 1 track", "wait 3.5", "tap slot 1", "wait 1", "tap slot 2", "wait 1", "drag slot 2 slot 1", "wait 1.5",
+               "click CommonPopup.OnClickClose", "wait 0.5", "click CommonLevelup.OnClickConfirm", "wait 0.5", "drag slot 1 track", "wait 1");
+            Assert.Equal(5, Data.GuideStep);
+            Assert.Equal(2, Data.CurrentPlayerLevel);
+            Assert.Equal(3, Grade(1));
+            Assert.True(Slot(1).ActorOnTrack);
+            Do("click PlayGuide.GudieSixthPageOpen", "click PlayGuide.GudieSeventhPageOpen", "click PlayGuide.GudieEighthPageOpen",
+               "click ShopOtherItem.OnClickWorkinglineShopItem", "wait 1", "click RewardPopup.OnClickRewardClose");
+            Assert.Contains("guide page 8", Game.Show());
+            Do("click PlayGuide.Phase1GuideFinal");
+            Assert.Equal(10, Data.GuideStep);
+            Assert.False(Data.IsGuide);
+            Assert.Equal(1, Data.CurrentPlayerWorkingLevel);
+            Assert.Contains("popups: \n", Game.Show().Replace("\r", ""));
+        }
+
+        [Fact]
+        public void RestartingMidGuideResumesAtTheSavedStep()
+        {
+            Boot();
+            Do("click GameUIManager.OnClickPolicyPopup true", "click PlayGuide.OnClickFristPage");
+            Restart();
+            Assert.Equal(1, Data.GuideStep);
+            Assert.Contains("popups: guide page 1", Game.Show());
         }
     }
 }
