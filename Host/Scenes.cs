@@ -82,7 +82,9 @@ namespace Host
                 Get<Component>(ui, popup).gameObject.SetActive(false);
             foreach (string hidden in new[] { "policyPopup_", "removeAdsPopup_", "effectSpeedUP_", "freeActorShop_", "effectFlyingEnergy_", "effectFlyingGem_" })
                 Get<GameObject>(ui, hidden).SetActive(false);
-            Get<Animator>(ui, "tvAniamtor_").transform.parent.gameObject.SetActive(false);
+            Animator tv = Get<Animator>(ui, "tvAniamtor_");
+            tv.enabled = false;
+            tv.transform.parent.gameObject.SetActive(false);
             Get<RectTransform>(ui, "goldTimeBonus_").gameObject.SetActive(false);
             Get<RectTransform>(ui, "energyRatioBonus_").gameObject.SetActive(false);
             Get<GameObject>(Get<NoticeBottom>(ui, "noticeBottom_"), "animationObj_").SetActive(false);

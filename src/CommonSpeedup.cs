@@ -34,11 +34,6 @@ public class CommonSpeedup : MonoBehaviour
 
     public void OnClickAds()
     {
-        if (GameDataManager.Instance.CurrentMaxActorGrade >= 7)
-        {
-            GameDataManager.Instance.CurrentAchievement.dailyCount_[1]++;
-        }
-
         if (TORREREN_AppHelper.Instance.isVideoAdsAble)
         {
             TORREREN_AppHelper.Instance.ShowRewardedAds((bool _result) => {

@@ -269,6 +269,8 @@ public class RewardPopup : MonoBehaviour
 				rewardObject_[4].SetActive(true);
 				warp1Day_.text = string.Format("+{0}{1}", goldText, unitText);
 			}
+			// Closing pays the energy shown, not the duration.
+			rewardGoods_ = maxEnergy;
 		}
 		else if (rewardType == Defines.REWARD_TYPE.ENERGY)
 		{
