@@ -158,7 +158,6 @@ namespace UnityEngine
         [NonSerialized] float normalizedTime_;
         [NonSerialized] bool playing_;
         [NonSerialized] bool justPlayed_;
-        [NonSerialized] internal string lastTrigger_;
 
         public float speed { get; set; } = 1f;
 
@@ -173,9 +172,7 @@ namespace UnityEngine
         public void Play(string stateName) { Play(clips_.Find(c => c.name == stateName) ?? new AnimationClip(stateName, 1f, false, false), 0f); }
         public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
         public void Play(int stateNameHash, int layer, float normalizedTime) { Play(DefaultClip, normalizedTime); }
-        public void SetTrigger(string name) { lastTrigger_ = name; }
-
-        internal string CurrentClip { get { return current_ != null ? current_.name : null; } }
+        public void SetTrigger(string name) { }
 
         AnimationClip DefaultClip { get { return clips_.Count > 0 ? clips_[0] : new AnimationClip("Default", 1f, false, false); } }
 

@@ -54,7 +54,6 @@ namespace UnityEngine
         public static bool Building { get; private set; }
         public static bool CreatingAssets { get; private set; }
         public static bool HasQuit { get; private set; }
-        public static int FrameCount { get { return frame_; } }
 
         // ---- start side ----------------------------------------------------------------------
 
