@@ -7,9 +7,6 @@ namespace Game.Tests
 {
     public class BonusTests : GameTest
     {
-        string Popups() { return Game.Show().Split('\n').First(l => l.StartsWith("popups:")); }
-        string Text(string path) { return Game.Show().Split('\n').First(l => l.Contains(path + ": ")).Split(": ")[1].Trim(); }
-        int Count(string line) { return Output.ToString().Split('\n').Count(l => l.Contains(line)); }
 
         // Best grade 7 when the UI starts: quests and lucky draw are unlocked.
         void BootWithGrade7(int spawnBefore = 0)

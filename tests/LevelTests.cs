@@ -21,8 +21,6 @@ namespace Game.Tests
             Restart();
         }
 
-        string Popups { get { return Game.Show().Split('\n').First(l => l.StartsWith("popups:")); } }
-
         int VisibleSlots { get { return Manager.GetStandBySlotList.FindAll(s => s.isActiveAndEnabled).Count; } }
 
         [Fact]
@@ -37,11 +35,11 @@ namespace Game.Tests
             Merge(1);   // 18 = level 3's LevelupExp
             Assert.Equal(4, Data.CurrentPlayerLevel);
             Assert.Contains("playerLevel_: 4", Game.Show());
-            Assert.Contains("levelUp", Popups);
+            Assert.Contains("levelUp", Popups());
             Assert.Equal(6, VisibleSlots);
 
             Do("click CommonLevelup.OnClickConfirm", "wait 0.5");
-            Assert.Equal("popups: review", Popups.TrimEnd());
+            Assert.Equal("popups: review", Popups().TrimEnd());
             Do("click ReviewPopup.OnClickReivew");
             Assert.Contains("[url] market://details?id=com.obberex.merge.zombie.transit.idle.tycoon", Output.ToString());
             Assert.True(Data.IsReview);
@@ -66,7 +64,7 @@ namespace Game.Tests
             Assert.Equal(12, VisibleSlots);
             Assert.Equal(6, Manager.CurrentLevelInfo.trackCount_);
             Do("click CommonLevelup.OnClickConfirm", "wait 0.5");
-            Assert.Contains("reward", Popups);
+            Assert.Contains("reward", Popups());
             double gold = Data.CurrentPlayerGold;
             Do("click RewardPopup.OnClickRewardClose", "wait 0.9");
             Assert.Equal(gold, Data.CurrentPlayerGold);
@@ -85,7 +83,7 @@ namespace Game.Tests
             Do("click CommonLevelup.OnClickConfirm", "wait 0.5", "click RewardPopup.OnClickRewardClose");
             Assert.True(Data.IsGuide);
             Assert.Equal(11, Data.GuideStep);
-            Assert.Contains("guide phase 2 page 0", Popups);
+            Assert.Contains("guide phase 2 page 0", Popups());
 
             Do("wait 2", "click GameUIManager.OnClickActorSpeedDouble");
             Assert.Equal(12, Data.GuideStep);

@@ -8,9 +8,6 @@ namespace Game.Tests
 {
     public class ShopTests : GameTest
     {
-        string Popups() { return Game.Show().Split('\n').First(l => l.StartsWith("popups:")); }
-        string Text(string path) { return Game.Show().Split('\n').First(l => l.Contains(path + ": ")).Split(": ")[1].Trim(); }
-        int Count(string line) { return Output.ToString().Split('\n').Count(l => l.Contains(line)); }
         int[] BoardGrades() { return Manager.CurrentBoardAllActor.Select(a => a.ActorInfo.grade_).OrderBy(g => g).ToArray(); }
 
         ShopItem Row(int grade) { return Field<List<ShopItem>>(Field<ShopPopup>(UI, "shopPopup_"), "zombieShopItemList_")[grade - 1]; }
