@@ -15,12 +15,17 @@ namespace Game.Tests
         string Price(int grade) { return Field<Text[]>(Row(grade), "buyGold_")[0].text; }
         bool AdOffered(int grade) { return Field<GameObject[]>(Row(grade), "BtnGroup_")[1].activeSelf; }
 
-        [Fact]
-        public void ZombieTabSellsUnlockedGradesForEnergyOrGemsAndOffersAFreeZombieByAd()
+        void BootWithBestGrade10()
         {
             BootPastGuide();
             Data.CurrentMaxActorGrade = 10;
             Data.CurrentPlayerGold = 10000;
+        }
+
+        [Fact]
+        public void ZombieTabSellsUnlockedGradesForEnergyOrGemsAndOffersAFreeZombieByAd()
+        {
+            BootWithBestGrade10();
             Data.CurrentPlayerGem = 40;
             Do("click GameUIManager.OnClickShopOpen 0", "wait 0.1");
             Assert.Equal("Zombie 10", Name(10));
@@ -49,10 +54,8 @@ namespace Game.Tests
         [Fact]
         public void ZombieRowPriceGrowsWithEachBuyAndFollowsTheDiscountLevel()
         {
-            BootPastGuide();
-            Data.CurrentMaxActorGrade = 10;
+            BootWithBestGrade10();
             Data.CurrentPlayerDiscountLevel = 2;
-            Data.CurrentPlayerGold = 10000;
             Do("click GameUIManager.OnClickShopOpen 0", "wait 0.1");
             double paid = 0;
             for (int buys = 0; buys < 3; buys++)
