@@ -87,7 +87,10 @@ namespace Host
             tv.transform.parent.gameObject.SetActive(false);
             Get<RectTransform>(ui, "goldTimeBonus_").gameObject.SetActive(false);
             Get<RectTransform>(ui, "energyRatioBonus_").gameObject.SetActive(false);
-            Get<GameObject>(Get<NoticeBottom>(ui, "noticeBottom_"), "animationObj_").SetActive(false);
+            // The bottom banner's clip ends by turning the banner off.
+            GameObject banner = Get<GameObject>(Get<NoticeBottom>(ui, "noticeBottom_"), "animationObj_");
+            banner.AddComponent<Animator>().AddClip(new AnimationClip("Banner", 3f, false, true).HideAtEnd());
+            banner.SetActive(false);
             // The short notice shows on its own, outside the hidden common popup.
             CommonNotice notice = Get<CommonNotice>(Get<CommonPopup>(ui, "commonPopup_"), "notice_");
             notice.transform.SetParent(canvas);

@@ -130,6 +130,7 @@ namespace UnityEngine
         public readonly float length;
         public readonly bool loop;
         public readonly bool playOnEnable;
+        internal bool hideAtEnd_;
         internal readonly List<KeyValuePair<float, KeyValuePair<string, object>>> events_ = new List<KeyValuePair<float, KeyValuePair<string, object>>>();
 
         public AnimationClip(string name, float length, bool loop, bool playOnEnable)
@@ -140,6 +141,13 @@ namespace UnityEngine
         public AnimationClip AddEvent(float normalizedTime, string function, object argument = null)
         {
             events_.Add(new KeyValuePair<float, KeyValuePair<string, object>>(normalizedTime, new KeyValuePair<string, object>(function, argument)));
+            return this;
+        }
+
+        // The clip turns its object off as it ends (a curve on the object's active state).
+        public AnimationClip HideAtEnd()
+        {
+            hideAtEnd_ = true;
             return this;
         }
     }
@@ -210,6 +218,7 @@ namespace UnityEngine
                     EngineHost.SendMessage(gameObject, ev.Value.Key, ev.Value.Value);
                 }
             }
+            if (clip.hideAtEnd_ && !clip.loop && from < 1f && to >= 1f && isActiveAndEnabled && current_ == clip) gameObject.SetActive(false);
         }
     }
 }
