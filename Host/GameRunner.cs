@@ -162,6 +162,16 @@ namespace Host
             return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
 
+        // The button groups of a shop row (its field, then what each group is), shown without text.
+        static readonly Dictionary<Type, string[]> RowButtons = new Dictionary<Type, string[]>
+        {
+            [typeof(ShopItem)] = new[] { "BtnGroup_", "buy", "ads", "lock", "gem" },
+            [typeof(ShopOtherItem)] = new[] { "btnGroup_", "buy", "lock", "owned" },
+        };
+
+        // RewardPopup's cards, in the order of its rewardObject_.
+        static readonly string[] RewardCards = { "speed x2", "golden tubes", "energy", "4 h energy", "1 day energy", "gems", "discount", "working line", "zombie" };
+
         // What the screen would show, as text.
         public string Show()
         {
@@ -171,9 +181,15 @@ namespace Host
                 if (!go.activeInHierarchy) continue;
                 string text = go.GetComponent<UnityEngine.UI.Text>()?.text ?? go.GetComponent<TextMesh>()?.text;
                 if (!string.IsNullOrEmpty(text)) sb.AppendLine(PathOf(go.transform) + ": " + text.Replace("\n", " "));
+                MonoBehaviour row = go.GetComponent<MonoBehaviour>();
+                string[] buttons;
+                if (row == null || !RowButtons.TryGetValue(row.GetType(), out buttons)) continue;
+                GameObject[] groups = SceneKit.Get<GameObject[]>(row, buttons[0]);
+                sb.AppendLine(PathOf(go.transform) + "/button: " + string.Join(", ", buttons.Skip(1).Where((b, i) => groups[i].activeSelf)));
             }
             sb.AppendLine("popups: " + string.Join(", ", OpenPopups()));
             if (GameManager.Instance_ == null) return sb.ToString();
+            sb.AppendLine("buttons: " + string.Join(", ", Buttons(GameUIManager.Instance_)));
             sb.AppendLine("board:");
             foreach (StandBySlot slot in GameManager.Instance_.GetStandBySlotList.Where(s => s.isActiveAndEnabled).OrderBy(s => s.SlotIndex))
             {
@@ -192,12 +208,43 @@ namespace Host
             return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
         }
 
+        // The main screen's buttons and markers that have no text.
+        static IEnumerable<string> Buttons(GameUIManager ui)
+        {
+            if (SceneKit.Get<Animator>(ui, "tvAniamtor_").transform.parent.gameObject.activeInHierarchy) yield return "tv";
+            yield return "quest" + Marks(ui, "questDisable_", "locked", "questNoti_", "badge");
+            yield return "lucky draw" + Marks(ui, "slotDisable_", "locked", "slotNoti_", "badge");
+            yield return "rank" + Marks(ui, "rankDisable_", "locked");
+            yield return "buy" + Marks(ui, "quickZombieDisable_", "disabled");
+            Transform hand = SceneKit.Get<Animator>(ui, "guideHand_").transform;
+            if (hand.gameObject.activeInHierarchy)
+                yield return string.Format(CultureInfo.InvariantCulture, "hand at {0:0},{1:0}", hand.position.x, hand.position.y);
+        }
+
+        // " (label)" for each shown marker, given as pairs of field and label.
+        static string Marks(GameUIManager ui, params string[] markers)
+        {
+            string marks = "";
+            for (int i = 0; i < markers.Length; i += 2)
+                if (SceneKit.Get<GameObject>(ui, markers[i]).activeInHierarchy) marks += " (" + markers[i + 1] + ")";
+            return marks;
+        }
+
         static IEnumerable<string> OpenPopups()
         {
             GameUIManager ui = GameUIManager.Instance_;
             if (ui == null) yield break;
             foreach (string field in new[] { "shopPopup_", "questPopup_", "rankPopup_", "slotPopup_", "rewardPopup_", "tvBonusPopup_", "reviewPopup_" })
-                if (SceneKit.Get<Component>(ui, field).gameObject.activeSelf) yield return field.Replace("Popup_", "").Replace("_", "");
+            {
+                Component popup = SceneKit.Get<Component>(ui, field);
+                if (!popup.gameObject.activeSelf) continue;
+                yield return field.Replace("Popup_", "").Replace("_", "");
+                if (popup is RewardPopup)
+                {
+                    int card = Array.FindIndex(SceneKit.Get<GameObject[]>(popup, "rewardObject_"), c => c.activeSelf);
+                    if (card >= 0) yield return RewardCards[card] + " card";
+                }
+            }
             foreach (string field in new[] { "policyPopup_", "removeAdsPopup_" })
                 if (SceneKit.Get<GameObject>(ui, field).activeSelf) yield return field.Replace("Popup_", "");
             CommonPopup common = SceneKit.Get<CommonPopup>(ui, "commonPopup_");
