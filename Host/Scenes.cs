@@ -74,6 +74,11 @@ namespace Host
 
             Transform canvas = New("Canvas", null, true).transform;
             GameUIManager ui = Add<GameUIManager>("GameUIManager", canvas, true);
+            // The unlock clips lift the locks: enabled by QuestNSlotOpen / RankLockOpen, they end by
+            // calling the scripts' own unlock. Quest and lucky draw share one (one call unlocks both).
+            Animator questNslot = UnlockClip(ui, "UpdateEnableCheckQuest");
+            Set(ui, "questNslotAnimator_", new[] { questNslot, questNslot });
+            Set(ui, "rankAnimator_", UnlockClip(ui, "UpdateEnableRanking"));
             Fill(ui);
             Get<Transform>(ui, "trashTrans_").localPosition = new Vector3(TrashX, TrashY, 0f);
             Get<Text>(ui, "playerLevel_").transform.localPosition = new Vector3(90f, 1220f, 0f);
@@ -95,6 +100,15 @@ namespace Host
             CommonNotice notice = Get<CommonNotice>(Get<CommonPopup>(ui, "commonPopup_"), "notice_");
             notice.transform.SetParent(canvas);
             notice.gameObject.SetActive(false);
+        }
+
+        // An animator on GameUIManager's object, so its clip's end event reaches the script.
+        static Animator UnlockClip(GameUIManager ui, string unlock)
+        {
+            Animator animator = ui.gameObject.AddComponent<Animator>();
+            animator.AddClip(new AnimationClip("Unlock", 1f, false, true).AddEvent(1f, unlock));
+            animator.enabled = false;
+            return animator;
         }
 
         static void RegisterAssets()

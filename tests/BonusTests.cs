@@ -24,6 +24,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void QuestLuckyDrawAndRankingUnlockInTheSessionThatReachesTheirGrade()
+        {
+            BootPastGuide();
+            for (int i = 1; i < 30; i++) Data.PlayerLevelUP();   // no level-up popup behind the unlock popups
+            Data.CurrentMaxActorGrade = 6;
+            Restart();
+            Assert.Contains("buttons: quest (locked), lucky draw (locked), rank (locked)", Game.Show());
+            Do("drag slot " + Spawn(6).SlotIndex + " slot " + Spawn(6).SlotIndex, "click CommonPopup.OnClickClose", "wait 1.1");
+            Assert.Contains("lucky draw (badge), rank (locked)", Game.Show());
+            Do("click GameUIManager.OnClickQuestOpen");
+            Assert.Contains("quest", Popups());
+            Do("click QuestPopup.OnClickQuestClose", "click GameUIManager.OnClickSlotPopup");
+            Assert.Contains("slot", Popups());
+            Do("click SlotPopup.OnClickSlotClose", "drag slot " + Spawn(7).SlotIndex + " slot " + Spawn(7).SlotIndex,
+               "click CommonPopup.OnClickClose", "wait 1.1", "click GameUIManager.OnClickRankOpen");
+            Assert.Contains("rank", Popups());
+        }
+
+        [Fact]
         public void QuestClaimPaysTheAchievementUnlocksItAndMovesTheChain()
         {
             BootWithGrade7(spawnBefore: 4);
