@@ -24,7 +24,8 @@ namespace UnityEngine
         public float length { get { return length_; } }
     }
 
-    // Plays for the clip's length, or until stopped when it loops.
+    // Plays for the clip's length, or until stopped when it loops; prints a line when a clip starts
+    // and when a playing clip is stopped.
     public class AudioSource : Behaviour
     {
         [NonSerialized] bool playing_;
@@ -40,9 +41,20 @@ namespace UnityEngine
             get { return playing_ && clip != null && (loop || Time.time - startTime_ < clip.length); }
         }
 
-        public void Play() { playing_ = true; startTime_ = Time.time; }
-        public void Stop() { playing_ = false; }
-        public void Pause() { playing_ = false; }
+        public void Play()
+        {
+            playing_ = true;
+            startTime_ = Time.time;
+            if (clip != null) EngineHost.Print("[sound] play " + clip.name + (loop ? " (loop)" : ""));
+        }
+
+        public void Stop()
+        {
+            if (isPlaying) EngineHost.Print("[sound] stop " + clip.name);
+            playing_ = false;
+        }
+
+        public void Pause() { Stop(); }
     }
 
     // An orthographic camera: screen pixels from the bottom-left, Screen.height pixels span
