@@ -134,7 +134,9 @@ public class PlayGuide : MonoBehaviour
         // The count is read again after the create call; the first read is overwritten.
         int temp = GameManager.Instance_.StandBySlotActorCount;
 
-        GameUIManager.Instance_.OnClickZombieCreate();
+        // Resuming at step 2 shows the page again without buying.
+        if (GameDataManager.Instance.GuideStep == 1)
+            GameUIManager.Instance_.OnClickZombieCreate();
 
         temp = GameManager.Instance_.StandBySlotActorCount;
 
@@ -330,6 +332,8 @@ public class PlayGuide : MonoBehaviour
         }
         else if (_step == 4)
         {
+            // The hands are hidden as at step 3, so no tube drops before the take-back.
+            GameDataManager.Instance.GuideStep = 3;
             GuideFourthPage();
         }
         else if (_step == 5)
@@ -346,6 +350,7 @@ public class PlayGuide : MonoBehaviour
         }
         else if (_step == 8)
         {
+            GameUIManager.Instance_.OnClickShopOpen(0);
             GudieEighthPageOpen();
         }
         else if (_step == 9)

@@ -26,13 +26,13 @@ namespace Game.Tests
         [Fact]
         public void MergeExperienceRaisesTheLevelAtItsThresholdAndAsksForAReview()
         {
-            BootAtLevel(3, 3);
+            BootAtLevel(3, 6);
             Assert.Equal(5, VisibleSlots);
-            Merge(2);
-            Merge(2);
-            Assert.Equal(14, Data.CurrentPlayerExp);
+            Merge(5);
+            Merge(5);
+            Assert.Equal(66, Data.CurrentPlayerExp);
             Assert.Equal(3, Data.CurrentPlayerLevel);
-            Merge(1);   // 18 = level 3's LevelupExp
+            Merge(3);   // 78 = level 3's LevelupExp
             Assert.Equal(4, Data.CurrentPlayerLevel);
             Assert.Contains("playerLevel_: 4", Game.Show());
             Assert.Contains("levelUp", Popups());
@@ -48,8 +48,8 @@ namespace Game.Tests
         [Fact]
         public void OneMergeThatPassesTwoThresholdsRaisesTwoLevels()
         {
-            BootAtLevel(2, 5);
-            Merge(4);   // 20 passes level 2's 14 and level 3's 18
+            BootAtLevel(2, 8);
+            Merge(7);   // 97 passes level 2's 38 and level 3's 78
             Do("wait 3");
             Assert.Equal(4, Data.CurrentPlayerLevel);
             Assert.Contains("playerLevel_: 4", Game.Show());
@@ -58,8 +58,8 @@ namespace Game.Tests
         [Fact]
         public void ALevelThatOpensNothingPaysEnergyWhenItsRewardCloses()
         {
-            BootAtLevel(17, 13);
-            Merge(12);   // 1370 experience passes level 17's 1220
+            BootAtLevel(17, 22);
+            Merge(21);   // 163000 experience passes level 17's 160698
             Assert.Equal(18, Data.CurrentPlayerLevel);
             Assert.Equal(12, VisibleSlots);
             Assert.Equal(6, Manager.CurrentLevelInfo.trackCount_);
@@ -75,9 +75,9 @@ namespace Game.Tests
         [Fact]
         public void GuidePhaseTwoStartsWithTheLevelThreeGemsAndEndsWithAGemSpeedUp()
         {
-            BootAtLevel(2, 3);
-            Merge(2);
-            Merge(2);   // 14 = level 2's LevelupExp
+            BootAtLevel(2, 6);
+            Merge(5);
+            Merge(2);   // 40 passes level 2's 38
             Assert.Equal(3, Data.CurrentPlayerLevel);
             Assert.Equal(3, Manager.CurrentLevelInfo.trackCount_);
             Do("click CommonLevelup.OnClickConfirm", "wait 0.5", "click RewardPopup.OnClickRewardClose");

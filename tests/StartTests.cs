@@ -46,12 +46,14 @@ namespace Game.Tests
         public void GuidePhaseOneLeadsThroughMergesTrackAndShopToItsEnd()
         {
             Boot();
+            // The player reads each unlock popup for 3 s; the guide's merges raise no level.
             Do("click GameUIManager.OnClickPolicyPopup true", "click PlayGuide.OnClickFristPage", "click PlayGuide.OnSecondPage",
-               "click PlayGuide.OnSecondPage", "wait 0.5", "drag slot 2 slot 1", "wait 1", "click CommonPopup.OnClickClose", "wait 0.5",
-               "drag slot 1 track", "wait 3.5", "tap slot 1", "wait 1", "tap slot 2", "wait 1", "drag slot 2 slot 1", "wait 1.5",
-               "click CommonPopup.OnClickClose", "wait 0.5", "click CommonLevelup.OnClickConfirm", "wait 0.5", "drag slot 1 track", "wait 1");
+               "click PlayGuide.OnSecondPage", "wait 0.5", "drag slot 2 slot 1", "wait 3", "click CommonPopup.OnClickClose", "wait 0.5",
+               "drag slot 1 track", "wait 3.5", "tap slot 1", "wait 1", "tap slot 2", "wait 1", "drag slot 2 slot 1", "wait 3",
+               "click CommonPopup.OnClickClose", "wait 0.5", "drag slot 1 track", "wait 1");
             Assert.Equal(5, Data.GuideStep);
-            Assert.Equal(2, Data.CurrentPlayerLevel);
+            Assert.Equal(1, Data.CurrentPlayerLevel);
+            Assert.Equal(4 + 7, Data.CurrentPlayerExp);
             Assert.Equal(3, Grade(1));
             Assert.True(Slot(1).ActorOnTrack);
             Do("click PlayGuide.GudieSixthPageOpen", "click PlayGuide.GudieSeventhPageOpen", "click PlayGuide.GudieEighthPageOpen",
@@ -65,13 +67,31 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RestartingMidGuideResumesAtTheSavedStep()
+        public void RestartingMidGuideResumesAtTheSavedStepWithTheSameBoard()
         {
             Boot();
-            Do("click GameUIManager.OnClickPolicyPopup true", "click PlayGuide.OnClickFristPage");
-            Restart();
-            Assert.Equal(1, Data.GuideStep);
-            Assert.Contains("popups: guide page 1", Game.Show());
+            Do("click GameUIManager.OnClickPolicyPopup true", "click PlayGuide.OnClickFristPage", "click PlayGuide.OnSecondPage",
+               "click PlayGuide.OnSecondPage");
+            double energy = Data.CurrentPlayerGold;
+            Restart();   // step 2: no third zombie
+            Assert.Equal(energy, Data.CurrentPlayerGold);
+            Assert.Equal(2, Manager.StandBySlotActorCount);
+            Assert.Contains("popups: guide page 2\n", Game.Show().Replace("\r", ""));
+
+            Do("drag slot 2 slot 1", "wait 3", "click CommonPopup.OnClickClose", "wait 0.5", "drag slot 1 track", "wait 1");
+            Restart();   // step 4: the tube drops only after the take-back
+            Do("wait 3.5");
+            Assert.False(Slot(2).IsActor);
+            Do("tap slot 1", "wait 1");
+            Assert.True(Slot(2).IsTubeImage);
+
+            Do("tap slot 2", "wait 1", "drag slot 2 slot 1", "wait 3", "click CommonPopup.OnClickClose", "wait 0.5", "drag slot 1 track",
+               "wait 1", "click PlayGuide.GudieSixthPageOpen", "click PlayGuide.GudieSeventhPageOpen", "click PlayGuide.GudieEighthPageOpen");
+            Restart();   // step 8: the shop is open at its working line
+            Assert.Contains("popups: shop, guide page 7", Game.Show());
+            Do("click ShopOtherItem.OnClickWorkinglineShopItem", "wait 1", "click RewardPopup.OnClickRewardClose");
+            Assert.Equal(9, Data.GuideStep);
+            Assert.Equal(1, Data.CurrentPlayerWorkingLevel);
         }
     }
 }
