@@ -11,6 +11,7 @@ public class CommonNotice : MonoBehaviour
         SoundManager.s_Inst.PlayEffect(Camera.main.transform.localPosition, "Sounds/Error");
         gameObject.SetActive(true);
         notiString_.text = _value;
+        CancelInvoke("DisableNotice");
         Invoke("DisableNotice", 1.5f);
 
         float _widthRate = (notiString_.preferredWidth);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using DG.Tweening;
 using Defines;
 using UnityEngine.UI;
@@ -30,6 +31,15 @@ public class CommonUnlocked : MonoBehaviour
 
     #endregion
 
+    private Queue<ActorData> reservedData_ = new Queue<ActorData>();
+
+    private void OnEnable()
+    {
+        // A reserved popup shown again by CommonPopup is set up with its own grade.
+        if (reservedData_.Count > 0)
+            InitUnlocked(reservedData_.Dequeue());
+    }
+
     public void InitUnlocked(ActorData _data, bool _reservation = false)
     {
         // Only grades 2 and 3 send a first-unlock analytics event; other grades send nothing.
@@ -42,10 +52,14 @@ public class CommonUnlocked : MonoBehaviour
             StateManager.instance_.TrackingEvent("D0_Guide_FirstUnlocked_3Lv");
         }
 
-        // A reserved unlock sends its event now but leaves the popup hidden and skips all setup.
-        gameObject.SetActive(!_reservation);
+        // A reserved unlock sends its event now and waits for the popup to show again, leaving an
+        // open popup as it is.
         if (_reservation)
+        {
+            reservedData_.Enqueue(_data);
             return;
+        }
+        gameObject.SetActive(true);
 
         mergeAni_.SetActive(false);
         rewardObj_.SetActive(false);

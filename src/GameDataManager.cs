@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using System;
+using System.Globalization;
 
 public class GameDataManager : MonoBehaviour
 {
@@ -329,10 +330,10 @@ public class GameDataManager : MonoBehaviour
         {
             Defines.SlotPositionData data = new Defines.SlotPositionData();
 
-            data.slotID_ = (int)System.Double.Parse(_data.GetSlotOpen(i));
-            Vector2 position = new Vector2((float)System.Double.Parse(_data.GetPosX(i)), (float)System.Double.Parse(_data.GetPosY(i)));
+            data.slotID_ = (int)System.Double.Parse(_data.GetSlotOpen(i), CultureInfo.InvariantCulture);
+            Vector2 position = new Vector2((float)System.Double.Parse(_data.GetPosX(i), CultureInfo.InvariantCulture), (float)System.Double.Parse(_data.GetPosY(i), CultureInfo.InvariantCulture));
             data.slotPosition_ = position;
-            data.slotDepth_ = (int)System.Double.Parse(_data.GetDepth(i));
+            data.slotDepth_ = (int)System.Double.Parse(_data.GetDepth(i), CultureInfo.InvariantCulture);
 
             slotPositionList_.Add(data);
         }
@@ -343,14 +344,14 @@ public class GameDataManager : MonoBehaviour
         for(int i = 0; i < _data.GetSize(); ++i)
         {
             Defines.QuestData data = new Defines.QuestData();
-            data.questID_ = (int)System.Double.Parse(_data.GetQuestNum(i));
-            data.questType_ = (Defines.QUEST_TYPE)((int)System.Double.Parse(_data.GetQuestType(i)));
-            data.group_ = (int)System.Double.Parse(_data.GetQuestGroup(i));
+            data.questID_ = (int)System.Double.Parse(_data.GetQuestNum(i), CultureInfo.InvariantCulture);
+            data.questType_ = (Defines.QUEST_TYPE)((int)System.Double.Parse(_data.GetQuestType(i), CultureInfo.InvariantCulture));
+            data.group_ = (int)System.Double.Parse(_data.GetQuestGroup(i), CultureInfo.InvariantCulture);
             data.description_ = _data.GetQuestDescription(i);
             data.description_kor_ = _data.GetQuestDescription_Kor(i);
-            data.rewardType_ = (int)System.Double.Parse(_data.GetQuestRewardType(i));
-            data.rewardCount_ = (int)System.Double.Parse(_data.GetQuestRewardCount(i));
-            data.goalCount_ = (int)System.Double.Parse(_data.GetGoldCount(i));
+            data.rewardType_ = (int)System.Double.Parse(_data.GetQuestRewardType(i), CultureInfo.InvariantCulture);
+            data.rewardCount_ = (int)System.Double.Parse(_data.GetQuestRewardCount(i), CultureInfo.InvariantCulture);
+            data.goalCount_ = (int)System.Double.Parse(_data.GetGoldCount(i), CultureInfo.InvariantCulture);
       
             questList_.Add(data);
         }
@@ -365,27 +366,27 @@ public class GameDataManager : MonoBehaviour
             Defines.ActorData actor = new Defines.ActorData();
 
         
-            actor.grade_ = (int)System.Double.Parse(_data.GetZombieLv(i));
+            actor.grade_ = (int)System.Double.Parse(_data.GetZombieLv(i), CultureInfo.InvariantCulture);
             actor.spriteName_ = _data.GetSpriteName(i);
             actor.actorName_ = _data.GetZombieName(i);
-            actor.margetExp_ = System.Double.Parse(_data.GetMergeExp(i));
-            actor.price_ratio = (float)System.Double.Parse(_data.GetPriceValue(i));
-            actor.track_Time_ = (float)System.Double.Parse(_data.GetFinish_Time(i));
+            actor.margetExp_ = System.Double.Parse(_data.GetMergeExp(i), CultureInfo.InvariantCulture);
+            actor.price_ratio = (float)System.Double.Parse(_data.GetPriceValue(i), CultureInfo.InvariantCulture);
+            actor.track_Time_ = (float)System.Double.Parse(_data.GetFinish_Time(i), CultureInfo.InvariantCulture);
 
-            actor.enegy_Sec_ = System.Double.Parse(_data.GetEarning_Sec(i));
+            actor.enegy_Sec_ = System.Double.Parse(_data.GetEarning_Sec(i), CultureInfo.InvariantCulture);
 
-            actor.first_Price_ = System.Double.Parse(_data.GetFirstPrice(i));
-            actor.unlockedReward_ = System.Double.Parse(_data.GetUnlockedRewards(i));
+            actor.first_Price_ = System.Double.Parse(_data.GetFirstPrice(i), CultureInfo.InvariantCulture);
+            actor.unlockedReward_ = System.Double.Parse(_data.GetUnlockedRewards(i), CultureInfo.InvariantCulture);
 
-            actor.quickBuy_ = (int)System.Double.Parse(_data.GetQuickBuy(i));
-            actor.freeTube_ = (int)System.Double.Parse(_data.GetFreeTube(i));
-            actor.adsBuyLv_ = (int)System.Double.Parse(_data.GetAdsBuyLv(i));
+            actor.quickBuy_ = (int)System.Double.Parse(_data.GetQuickBuy(i), CultureInfo.InvariantCulture);
+            actor.freeTube_ = (int)System.Double.Parse(_data.GetFreeTube(i), CultureInfo.InvariantCulture);
+            actor.adsBuyLv_ = (int)System.Double.Parse(_data.GetAdsBuyLv(i), CultureInfo.InvariantCulture);
 
-            actor.diamondPrice_ = (int)System.Double.Parse(_data.GetDiamondPrice(i));
+            actor.diamondPrice_ = (int)System.Double.Parse(_data.GetDiamondPrice(i), CultureInfo.InvariantCulture);
 
-            float r = (float)System.Double.Parse(_data.GetZomColor_R(i));
-            float g = (float)System.Double.Parse(_data.GetZomColor_G(i));
-            float b = (float)System.Double.Parse(_data.GetZomColor_B(i));
+            float r = (float)System.Double.Parse(_data.GetZomColor_R(i), CultureInfo.InvariantCulture);
+            float g = (float)System.Double.Parse(_data.GetZomColor_G(i), CultureInfo.InvariantCulture);
+            float b = (float)System.Double.Parse(_data.GetZomColor_B(i), CultureInfo.InvariantCulture);
             actor.trailColor_ = new Color(r/255.0f, g/255.0f, b/255.0f);
             zombieActorList_.Add(actor);
         }
@@ -397,12 +398,12 @@ public class GameDataManager : MonoBehaviour
         {
             Defines.PlayerLevelData data = new Defines.PlayerLevelData();
 
-            data.accountLv_ = (int)System.Double.Parse(_data.GetPlayerLv(i));
-            data.levelUpExp_ = System.Double.Parse(_data.GetLevelupExp(i));
-            data.levelUpReward_ = System.Double.Parse(_data.GetLevelupReward(i));
-            data.trackCount_ = (int)System.Double.Parse(_data.GetTrackNum(i));
-            data.IncubatorCount_ = (int)System.Double.Parse(_data.GetIncubatorNum(i));
-            data.maxOffReward_ = System.Double.Parse(_data.GetMaxOffReward(i));
+            data.accountLv_ = (int)System.Double.Parse(_data.GetPlayerLv(i), CultureInfo.InvariantCulture);
+            data.levelUpExp_ = System.Double.Parse(_data.GetLevelupExp(i), CultureInfo.InvariantCulture);
+            data.levelUpReward_ = System.Double.Parse(_data.GetLevelupReward(i), CultureInfo.InvariantCulture);
+            data.trackCount_ = (int)System.Double.Parse(_data.GetTrackNum(i), CultureInfo.InvariantCulture);
+            data.IncubatorCount_ = (int)System.Double.Parse(_data.GetIncubatorNum(i), CultureInfo.InvariantCulture);
+            data.maxOffReward_ = System.Double.Parse(_data.GetMaxOffReward(i), CultureInfo.InvariantCulture);
             playerLevelList_.Add(data);
         }
     }
@@ -413,15 +414,15 @@ public class GameDataManager : MonoBehaviour
         for(int i = 0; i < _data.GetSize(); ++i)
         {
             Defines.ShopItemData data = new Defines.ShopItemData();
-            data.itemID_ = (int)System.Double.Parse(_data.GetShopNumber(i));
-            data.tabCount_ = (int)System.Double.Parse(_data.GetTabNumber(i));
-            data.productGroup_ = (int)System.Double.Parse(_data.GetProductGroup(i));
+            data.itemID_ = (int)System.Double.Parse(_data.GetShopNumber(i), CultureInfo.InvariantCulture);
+            data.tabCount_ = (int)System.Double.Parse(_data.GetTabNumber(i), CultureInfo.InvariantCulture);
+            data.productGroup_ = (int)System.Double.Parse(_data.GetProductGroup(i), CultureInfo.InvariantCulture);
             data.productName_ = _data.GetProductName(i);
             data.productDesc_ = _data.GetProductDescription_Kor(i);
-            data.productType_ = (int)System.Double.Parse(_data.GetProductType(i));
-            data.productCount_ = (float)System.Double.Parse(_data.GetProductCount(i));
-            data.buyType_ = (int)System.Double.Parse(_data.GetBuyType(i));
-            data.buyPrice_ = System.Double.Parse(_data.GetBuyPrice(i));
+            data.productType_ = (int)System.Double.Parse(_data.GetProductType(i), CultureInfo.InvariantCulture);
+            data.productCount_ = (float)System.Double.Parse(_data.GetProductCount(i), CultureInfo.InvariantCulture);
+            data.buyType_ = (int)System.Double.Parse(_data.GetBuyType(i), CultureInfo.InvariantCulture);
+            data.buyPrice_ = System.Double.Parse(_data.GetBuyPrice(i), CultureInfo.InvariantCulture);
 
             shopItemList_.Add(data);
         }

@@ -170,10 +170,9 @@ public class QuestItem : MonoBehaviour
             if (questInfo_.goalCount_ <= GameDataManager.Instance.CurrentAchievement.dailyCount_[questInfo_.group_ - 1])
             {
                 allAchievement_ = true;
-                // Counts daily entries at or above this quest's goal; once that reaches the number
-                // of daily quests, the all-dailies counter in slot 8 rises.
-                if (GameDataManager.Instance.CurrentAchievement.dailyCount_.FindAll(c => c >= questInfo_.goalCount_).Count 
-                    >= GameDataManager.Instance.GetQuestItemList(QUEST_TYPE.DAILY).Count)
+                // The claim that completes the day's dailies (the other one is already claimed)
+                // raises the all-dailies counter in slot 8, once a day.
+                if (GameDataManager.Instance.Daily1Complete || GameDataManager.Instance.Daily2Complete)
                 {
                     GameDataManager.Instance.CurrentAchievement.achiveGetCount_[8]++;
                 }

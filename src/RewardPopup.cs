@@ -166,14 +166,14 @@ public class RewardPopup : MonoBehaviour
 			if (popupRewardAfter_.TryGetValue(Defines.REWARD_TYPE.GEM, out rewardValue))
 			{
 				// Reopening from inside Close resets rewardType. If both gem and energy are
-				// queued, the energy popup replaces the gem one straight away.
+				// queued, the energy popup stays queued until the gem one closes.
 				RewardOpen(Defines.REWARD_TYPE.GEM, rewardValue);
 			}
-			if (popupRewardAfter_.TryGetValue(Defines.REWARD_TYPE.ENERGY, out rewardValue))
+			else if (popupRewardAfter_.TryGetValue(Defines.REWARD_TYPE.ENERGY, out rewardValue))
 			{
 				RewardOpen(Defines.REWARD_TYPE.ENERGY, rewardValue);
 			}
-			popupRewardAfter_.Clear();
+			popupRewardAfter_.Remove(rewardType);
 		}
 		// Guide step 8 moves on to the ninth guide page after any reward popup closes.
 		if (GameDataManager.Instance.GuideStep == 8)
@@ -309,10 +309,12 @@ public class RewardPopup : MonoBehaviour
 	private void CloseGemDirection()
 	{
 		GameUIManager.Instance_.CloseCommonPopup();
-		// The flying gem effect starts half a second after the common popup closes.
+		// The flying gem effect starts half a second after the common popup closes, with the
+		// amount of this popup even if a queued one reopens it meanwhile.
+		double gemCount = rewardGoods_;
 		DOTween.Sequence().AppendInterval(0.5f).OnComplete(() =>
 		{
-			GameUIManager.Instance_.StartEffectFlyingGem(rewardGoods_);
+			GameUIManager.Instance_.StartEffectFlyingGem(gemCount);
 		});
 		if(GameDataManager.Instance.CurrentPlayerLevel == 3)
 		{

@@ -236,9 +236,9 @@ public class ShopItem : MonoBehaviour
 
     public void OnClickBuyItem(bool _gem = false)
     {
-        // The disable overlay follows energy only, so a gem buy is blocked here too while energy
-        // is short.
-        if (buyDisable_.activeSelf)
+        // The disable overlay follows energy only, so it blocks energy buys alone; a gem buy is
+        // checked against gems below.
+        if (buyDisable_.activeSelf && false == _gem)
             return;
 
         bool _enable = false;

@@ -254,8 +254,10 @@ public class SlotPopup : MonoBehaviour
                         else if (rewardType == Defines.REWARD_TYPE.GOLDEN_TUBE)
                         {
                             GameDataManager.Instance.goldenBottom_ = true;
-                            // Golden tubes are added immediately, not on close.
-                            GameDataManager.Instance.PlayerGoldenTubeCount += 4;
+                            // Golden tubes are added immediately, not on close; once the popup is
+                            // closed mid-roll, the reward popup's close adds them instead.
+                            if (GameUIManager.Instance_.IsSlotPopup)
+                                GameDataManager.Instance.PlayerGoldenTubeCount += 4;
                         }
                     }
                     #endregion
@@ -343,11 +345,11 @@ public class SlotPopup : MonoBehaviour
                 return Defines.REWARD_TYPE.GOLDEN_TUBE;
 
             case SLOT_REWARD.WARP_DAY:
-                _count = 14400;
+                _count = 86400;
                 return Defines.REWARD_TYPE.WARP;
 
             case SLOT_REWARD.WARP_HOUR:
-                _count = 86400;
+                _count = 14400;
                 return Defines.REWARD_TYPE.WARP;
         }
 

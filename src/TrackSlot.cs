@@ -18,7 +18,7 @@ public class TrackSlot : MonoBehaviour
         gameObject.SetActive(_visible);
         TrackOn_.SetActive(false);
         // The label is optional, so a slot without one still works.
-        if (slotText_ != null) slotText_.gameObject.SetActive(false);
+        if (slotText_ != null) slotText_.gameObject.SetActive(_textActive);
     }
 
     /// <summary>

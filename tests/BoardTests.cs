@@ -78,6 +78,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnUnlockWhileTheUnlockPopupIsOpenWaitsAndShowsItsOwnGrade()
+        {
+            BootPastGuide();
+            UI.CommonUnlockedActor(Data.GetActorInformationData(4));
+            Do("wait 0.1");
+            UI.CommonUnlockedActor(Data.GetActorInformationData(5));
+            Assert.Contains("unlocked", Popups());
+            Assert.Equal("Zombie 4", Text("unlockName_"));
+            Do("click CommonPopup.OnClickClose", "wait 0.5");
+            Assert.Equal("Zombie 5", Text("unlockName_"));
+        }
+
+        [Fact]
         public void RunnersEarnEachLapUpToTheTrackLimitAndComeBackOnATap()
         {
             BootPastGuide();

@@ -82,6 +82,13 @@ namespace Game.Tests
             Assert.Equal(20, Data.CurrentPlayerGem);
             QuestItem daily = Field<RectTransform[]>(Field<QuestPopup>(UI, "questPopup_"), "questParentTransform_")[0].GetChild(1).GetComponent<QuestItem>();
             Assert.True(Field<GameObject[]>(daily, "disable_")[0].activeSelf);
+
+            // The all-dailies count rises once, with the claim that completes both.
+            Assert.Equal(0, Data.CurrentAchievement.achiveGetCount_[8]);
+            Data.CurrentAchievement.dailyCount_[0] = 30;
+            Do("click QuestPopup.OnClickQuestClose", "click GameUIManager.OnClickQuestOpen", "click QuestItem#0.OnClickQuestItem");
+            Assert.Equal(1, Data.CurrentAchievement.achiveGetCount_[8]);
+            Assert.Equal(1, Count("Achievement_DailyQuest1 unlocked"));
         }
 
         [Fact]
@@ -104,6 +111,23 @@ namespace Game.Tests
             Do("click SlotPopup.OnClickSlotClose", "wait 0.5");
             Assert.Equal(2f, Data.CurrentTimeBonusRatio);
             Assert.Equal("Speed X2", Text("noticeText_"));
+        }
+
+        [Fact]
+        public void LuckyDrawClosedMidRollGivesItsGoldenTubesOnce()
+        {
+            BootWithGrade7();
+            while (Spawn(1) != null) { }   // a full board keeps the tubes counted
+            Data.CurrentPlayerGem = 500;
+            bool tubes = false;
+            for (int spins = 0; spins < 30 && !tubes; spins++)
+            {
+                Do("click GameUIManager.OnClickSlotPopup", "click SlotPopup.OnClickLuckydraw false", "wait 0.5", "click SlotPopup.OnClickSlotClose", "wait 3");
+                tubes = Popups().Contains("golden tubes card");
+                Do("click RewardPopup.OnClickRewardClose", "wait 1");
+            }
+            Assert.True(tubes);
+            Assert.Equal(4, Data.PlayerGoldenTubeCount);
         }
 
         [Fact]
@@ -139,7 +163,8 @@ namespace Game.Tests
                 if (cards[3].activeSelf || cards[4].activeSelf) break;
                 Do("click RewardPopup.OnClickRewardClose");
             }
-            double seconds = cards[3].activeSelf ? 4 * 3600 : 24 * 3600, gold = Data.CurrentPlayerGold;
+            Assert.True(cards[3].activeSelf);   // the common (8 in 99) warp is the 4 h one
+            double seconds = 4 * 3600, gold = Data.CurrentPlayerGold;
             Do("click RewardPopup.OnClickRewardClose", "wait 2");
             Assert.True(Data.CurrentPlayerGold - gold >= 16.8 * seconds, "paid " + (Data.CurrentPlayerGold - gold));
         }

@@ -73,6 +73,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void QueuedRewardsOpenInTurnAndEachPaysItsOwnAmount()
+        {
+            BootPastGuide();
+            double gold = Data.CurrentPlayerGold, gems = Data.CurrentPlayerGem;
+            UI.CommonReservationGoodsRewardPopup(Defines.REWARD_TYPE.GEM, 10);
+            UI.CommonReservationGoodsRewardPopup(Defines.REWARD_TYPE.ENERGY, 500);
+            UI.CommonGoodsRewardPopup(Defines.REWARD_TYPE.ENERGY, 100);
+            Do("click RewardPopup.OnClickRewardClose");
+            Assert.Equal("Gems x 10", Text("gemCountText_"));
+            Do("click RewardPopup.OnClickRewardClose", "wait 0.2");
+            Assert.Contains("energy card", Popups());
+            Do("click RewardPopup.OnClickRewardClose", "wait 2");
+            Assert.Equal(gems + 10, Data.CurrentPlayerGem);
+            Assert.Equal(gold + 600, Data.CurrentPlayerGold);
+        }
+
+        [Fact]
         public void GuidePhaseTwoStartsWithTheLevelThreeGemsAndEndsWithAGemSpeedUp()
         {
             BootAtLevel(2, 6);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Defines;
 using UnityEngine;
@@ -44,7 +45,10 @@ namespace Game.Tests
         [Fact]
         public void StartLoadsTheFiveTables()
         {
-            Boot();
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");   // a comma decimal separator reads the same tables
+            try { Boot(); } finally { CultureInfo.CurrentCulture = culture; }
+            Assert.Equal(1.07f, Data.GetActorInformationData(6).price_ratio);
             Assert.Equal(Enumerable.Range(1, 30), Data.ZombieActorList.Select(a => a.grade_));
             Assert.NotNull(Data.GetPlayerCurrentLevelData(50));
             Assert.Null(Data.GetPlayerCurrentLevelData(51));

@@ -33,8 +33,10 @@ namespace Game.Tests
             Assert.Equal("258", Price(6));
             Assert.Equal("35", Price(7));
 
-            Do("click ShopItem#5.OnClickBuyItem false", "click ShopItem#6.OnClickBuyItem true");
+            Do("click ShopItem#5.OnClickBuyItem false");
             Assert.Equal(10000 - 258, Data.CurrentPlayerGold);
+            Data.CurrentPlayerGold = 30;   // energy below the gem price does not stop a gem buy
+            Do("wait 0.1", "click ShopItem#6.OnClickBuyItem true");
             Assert.Equal(5, Data.CurrentPlayerGem);
             Assert.Equal(new[] { 6, 7 }, BoardGrades());
             Assert.False(AdOffered(8));

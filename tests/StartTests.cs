@@ -78,15 +78,20 @@ namespace Game.Tests
             Assert.Equal(2, Manager.StandBySlotActorCount);
             Assert.Contains("popups: guide page 2\n", Game.Show().Replace("\r", ""));
 
-            Do("drag slot 2 slot 1", "wait 3", "click CommonPopup.OnClickClose", "wait 0.5", "drag slot 1 track", "wait 1");
+            Do("drag slot 2 slot 1", "wait 3");
+            Restart();   // step 2 after the merge, its unlock popup never closed: page 3 opens
+            Assert.Contains("popups: guide page 3\n", Game.Show().Replace("\r", ""));
+            Do("drag slot 1 track", "wait 1");
             Restart();   // step 4: the tube drops only after the take-back
             Do("wait 3.5");
             Assert.False(Slot(2).IsActor);
             Do("tap slot 1", "wait 1");
             Assert.True(Slot(2).IsTubeImage);
 
-            Do("tap slot 2", "wait 1", "drag slot 2 slot 1", "wait 3", "click CommonPopup.OnClickClose", "wait 0.5", "drag slot 1 track",
-               "wait 1", "click PlayGuide.GudieSixthPageOpen", "click PlayGuide.GudieSeventhPageOpen", "click PlayGuide.GudieEighthPageOpen");
+            Do("tap slot 2", "wait 1", "drag slot 2 slot 1", "wait 3");
+            Restart();   // step 4 after the second merge, its unlock popup never closed: page 3 opens
+            Assert.Contains("popups: guide page 3\n", Game.Show().Replace("\r", ""));
+            Do("drag slot 1 track", "wait 1", "click PlayGuide.GudieSixthPageOpen", "click PlayGuide.GudieSeventhPageOpen", "click PlayGuide.GudieEighthPageOpen");
             Restart();   // step 8: the shop is open at its working line
             Assert.Contains("popups: shop, guide page 7", Game.Show());
             Do("click ShopOtherItem.OnClickWorkinglineShopItem", "wait 1", "click RewardPopup.OnClickRewardClose");
