@@ -155,12 +155,6 @@ public class PlayGuide : MonoBehaviour
             guide3HandObj_[0].SetActive(true);
             guide3HandObj_[1].SetActive(false);
         }
-        else if (GameDataManager.Instance.GuideStep == 2)
-        {
-            // Resumed after the guide's merge, whose unlock popup was never closed: go on as its
-            // close does.
-            GuideThirdPage();
-        }
     }
 
     public void GuideSecondPageEnd()
@@ -331,6 +325,10 @@ public class PlayGuide : MonoBehaviour
         else if (_step == 2)
         {
             OnSecondPage();
+            // Resumed after the first merge, whose unlock popup was never closed: go on as its
+            // close does.
+            if (GameDataManager.Instance.CurrentMaxActorGrade >= 2)
+                GuideThirdPage();
         }
         else if (_step == 3)
         {
@@ -341,8 +339,7 @@ public class PlayGuide : MonoBehaviour
             // The hands are hidden as at step 3, so no tube drops before the take-back.
             GameDataManager.Instance.GuideStep = 3;
             GuideFourthPage();
-            // Resumed after the second merge, whose unlock popup was never closed: go on as its
-            // close does.
+            // Resumed after the second merge, as at step 2.
             if (GameDataManager.Instance.CurrentMaxActorGrade >= 3)
                 GuideFourthPage6();
         }
