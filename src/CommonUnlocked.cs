@@ -42,18 +42,18 @@ public class CommonUnlocked : MonoBehaviour
 
     public void InitUnlocked(ActorData _data, bool _reservation = false)
     {
-        // Only grades 2 and 3 send a first-unlock analytics event; other grades send nothing.
-        if (_data.grade_ == 2)
+        // Only grades 2 and 3 send a first-unlock analytics event, once, when the popup shows;
+        // other grades send nothing.
+        if (_data.grade_ == 2 && false == _reservation)
         {
             StateManager.instance_.TrackingEvent("D0_Guide_FirstUnlocked_2Lv");
         }
-        else if(_data.grade_ == 3)
+        else if(_data.grade_ == 3 && false == _reservation)
         {
             StateManager.instance_.TrackingEvent("D0_Guide_FirstUnlocked_3Lv");
         }
 
-        // A reserved unlock sends its event now and waits for the popup to show again, leaving an
-        // open popup as it is.
+        // A reserved unlock waits for the popup to show again, leaving an open popup as it is.
         if (_reservation)
         {
             reservedData_.Enqueue(_data);

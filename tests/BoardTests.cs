@@ -81,13 +81,15 @@ namespace Game.Tests
         public void AnUnlockWhileTheUnlockPopupIsOpenWaitsAndShowsItsOwnGrade()
         {
             BootPastGuide();
-            UI.CommonUnlockedActor(Data.GetActorInformationData(4));
+            int sent = Count("FA D0_Guide_FirstUnlocked_3Lv");
+            UI.CommonUnlockedActor(Data.GetActorInformationData(2));
             Do("wait 0.1");
-            UI.CommonUnlockedActor(Data.GetActorInformationData(5));
+            UI.CommonUnlockedActor(Data.GetActorInformationData(3));
             Assert.Contains("unlocked", Popups());
-            Assert.Equal("Zombie 4", Text("unlockName_"));
+            Assert.Equal("Zombie 2", Text("unlockName_"));
             Do("click CommonPopup.OnClickClose", "wait 0.5");
-            Assert.Equal("Zombie 5", Text("unlockName_"));
+            Assert.Equal("Zombie 3", Text("unlockName_"));
+            Assert.Equal(sent + 1, Count("FA D0_Guide_FirstUnlocked_3Lv"));
         }
 
         [Fact]
