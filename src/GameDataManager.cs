@@ -351,7 +351,7 @@ public class GameDataManager : MonoBehaviour
             data.description_kor_ = _data.GetQuestDescription_Kor(i);
             data.rewardType_ = (int)System.Double.Parse(_data.GetQuestRewardType(i), CultureInfo.InvariantCulture);
             data.rewardCount_ = (int)System.Double.Parse(_data.GetQuestRewardCount(i), CultureInfo.InvariantCulture);
-            data.goalCount_ = (int)System.Double.Parse(_data.GetGoldCount(i), CultureInfo.InvariantCulture);
+            data.goalCount_ = (int)System.Double.Parse(_data.GetGoalCount(i), CultureInfo.InvariantCulture);
       
             questList_.Add(data);
         }

@@ -127,21 +127,17 @@ public class Quest_DataTableDataSetEntity
             _QuestRewardCount = value;
         }
     }
-    private   System.String _GoldCount ;
-    /// <summary>
-    /// The XML attribute is GoalCount while the property is cGoldCount; renaming either one alone
-    /// stops this column from loading.
-    /// </summary>
+    private   System.String _GoalCount ;
     [System.Xml.Serialization.XmlAttribute("GoalCount")]
-    public   System.String cGoldCount
+    public   System.String cGoalCount
     {
         get
         {
-            return _GoldCount;
+            return _GoalCount;
         }
         set
         {
-            _GoldCount = value;
+            _GoalCount = value;
         }
     }
 }
@@ -217,8 +213,8 @@ return _Data.Data[Idx].cQuestRewardType;
 {
 return _Data.Data[Idx].cQuestRewardCount;
 }
-    public System.String GetGoldCount(int Idx)
+    public System.String GetGoalCount(int Idx)
 {
-return _Data.Data[Idx].cGoldCount;
+return _Data.Data[Idx].cGoalCount;
 }
 }
