@@ -14,9 +14,7 @@ public class CommonNotice : MonoBehaviour
         CancelInvoke("DisableNotice");
         Invoke("DisableNotice", 1.5f);
 
-        float _widthRate = (notiString_.preferredWidth);
-        float _value2 = 75.0f + _widthRate;
-        notiRect_.sizeDelta = new Vector2(_value2, 100);
+        notiRect_.sizeDelta = new Vector2(75.0f + notiString_.preferredWidth, 100);
     }
 
     public void DisableNotice()

@@ -99,14 +99,13 @@ public class CommonUnlocked : MonoBehaviour
             // TranslateGoldWrite returns the number part and writes the unit suffix into temp;
             // both are joined for display.
             string temp = string.Empty;
-            string timeStr = Utils.TranslateGoldWrite((double)_data.unlockedReward_, ref temp);
+            string timeStr = Utils.TranslateGoldWrite(_data.unlockedReward_, ref temp);
             rewardText_.text = timeStr + temp;
         }
 
         // Close buttons stay hidden for one second after opening so the popup is not dismissed
         // before it is seen.
-        Sequence sq = DOTween.Sequence();
-        sq.AppendInterval(1.0f).OnComplete(() => 
+        DOTween.Sequence().AppendInterval(1.0f).OnComplete(() => 
         {
             CloseBtnVisible(true);
         });

@@ -40,7 +40,7 @@ public class GameManager : MonoBehaviour
     Vector3 clickPosition_ = Vector3.zero;  //클릭 포지션
 
 
-    public int StandBySlotActorCount { get { return standBySlotList_.FindAll(c => { bool condition = true;  return (c.IsActor == condition); }).Count; } }    //생성된 슬롯 캐릭터의 수
+    public int StandBySlotActorCount { get { return standBySlotList_.FindAll(c => c.IsActor == true).Count; } }    //생성된 슬롯 캐릭터의 수
     const int MAX_SLOT_COUNT = 15;     //최대 슬롯 수
     const float SCALE_SIZE = 0.8f;      //엑터의 스케일 사이즈
 
@@ -441,7 +441,7 @@ public class GameManager : MonoBehaviour
 
                     // The timer resets only when a slot was found. With a full board, a spawn is
                     // attempted every frame once the delay has passed.
-                    if ((StandBySlot)null != ActorRandomSlotGenerate(maxGradeActorData.grade_))      //한마리 생성됬으면 생성되면
+                    if (null != ActorRandomSlotGenerate(maxGradeActorData.grade_))      //한마리 생성됬으면 생성되면
                     {
                         fActorCreateTime_ = Time.time;  //생성 했을때 타이머를 다시 지정한다.15 ~ 30 초 사이
                         // The int overload of Random.Range excludes the maximum, so the next delay

@@ -1242,7 +1242,7 @@ public class GameUIManager : MonoBehaviour
 
     public void UpdateEnegyText()
     {
-        energyratioBonusChild_.text = string.Format("X{0:0.00}", (GameDataManager.Instance.workingLevelRatio));
+        energyratioBonusChild_.text = string.Format("X{0:0.00}", GameDataManager.Instance.workingLevelRatio);
     }
 
     public void UpdateOtherShopItem()

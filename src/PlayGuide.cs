@@ -131,14 +131,11 @@ public class PlayGuide : MonoBehaviour
 
     public void OnSecondPage()
     {
-        // The count is read again after the create call; the first read is overwritten.
-        int temp = GameManager.Instance_.StandBySlotActorCount;
-
         // Resuming at step 2 shows the page again without buying.
         if (GameDataManager.Instance.GuideStep == 1)
             GameUIManager.Instance_.OnClickZombieCreate();
 
-        temp = GameManager.Instance_.StandBySlotActorCount;
+        int temp = GameManager.Instance_.StandBySlotActorCount;
 
         // One actor in standby means the first purchase; the guide only advances once two are
         // waiting.

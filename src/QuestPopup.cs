@@ -59,7 +59,7 @@ public class QuestPopup : MonoBehaviour
 		DateTime quitDate = new DateTime(GameDataManager.Instance.QuitDateTime.Year, GameDataManager.Instance.QuitDateTime.Month, GameDataManager.Instance.QuitDateTime.Day);
 		TimeSpan timeCuz = curDate - quitDate;
 		//날짜가 변경되었을 경우
-		if ((int)timeCuz.Days >= 1)
+		if (timeCuz.Days >= 1)
 		{
 			// A quit date with a year before 2018 is treated as never set, and daily counts are
 			// not wiped for it.

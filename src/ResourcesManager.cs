@@ -91,9 +91,7 @@ public class ResourcesManager : MonoBehaviour
     {
         if (resourceSpriteList.ContainsKey(_key))
         {
-            Sprite[] sprite = resourceSpriteList[_key];
-
-            return sprite;
+            return resourceSpriteList[_key];
         }
 
         return null;

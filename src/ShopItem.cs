@@ -168,7 +168,7 @@ public class ShopItem : MonoBehaviour
             speedGage_.fillAmount = (1.0f / shopActorData_.track_Time_) * 0.4f;
 
             // Grade 10 fills 0.2; the bar is full only at grade 50.
-            secGoldGage_.fillAmount = ((float)shopActorData_.grade_ * 0.02f);
+            secGoldGage_.fillAmount = shopActorData_.grade_ * 0.02f;
 
             // Reads the button state set above, so the price branch must stay after
             // ItemButtonSetup.

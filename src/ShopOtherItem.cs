@@ -221,9 +221,7 @@ public class ShopOtherItem : MonoBehaviour
 
             GameDataManager.Instance.CurrentPlayerGem -= shopInfo_.buyPrice_;
 
-            var _sequence = DOTween.Sequence();
-
-            _sequence.AppendInterval(0.25f)
+            DOTween.Sequence().AppendInterval(0.25f)
                 .OnComplete(() =>
                 {
                     // Pays the value from the last UpdateShopItem, so the board changes since then

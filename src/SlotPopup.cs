@@ -149,8 +149,7 @@ public class SlotPopup : MonoBehaviour
             // left.
             if (GameDataManager.Instance.FreeLuckydrawCount <= 0)
             {
-                string UIWarning = "Watch Count is None.";
-                GameUIManager.Instance_.NoneEmptySlotUI(UIWarning);     // 팝업창에서 확인 가능하므로 현재 UI만 출력
+                GameUIManager.Instance_.NoneEmptySlotUI("Watch Count is None.");     // 팝업창에서 확인 가능하므로 현재 UI만 출력
                 return;
             }
 

@@ -266,13 +266,13 @@ public class SoundManager : MonoBehaviour
         targetClip._startTime = Time.time + s_SOUND_EFFECT_DELAY;
 
         // 사운드 실행 주체인 새로운 오브젝트 생성
-        GameObject targetObj = new GameObject( Sound + (_Idx).ToString() );
+        GameObject targetObj = new GameObject( Sound + _Idx.ToString() );
         // The growing index keeps object names unique, so the Add into _mapPlayingList does not
         // collide on repeated calls.
         _Idx++;
 
         // 프리팹 생성 후 초기화
-        SoundPlayer    sPlayer = targetObj.AddComponent<SoundPlayer>() as SoundPlayer;
+        SoundPlayer    sPlayer = targetObj.AddComponent<SoundPlayer>();
         sPlayer._TargetClip = targetClip._Clip;
         // Both fields must be set now because SoundPlayer.Start reads them later, when it builds
         // its AudioSource.

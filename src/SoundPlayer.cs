@@ -22,11 +22,11 @@ public class SoundPlayer : MonoBehaviour
         }
 
         // 만약 렌더링 주체가 가동된 카메라가 한 개가 아닐 경우를 대비
-        base.transform.parent = Cam.transform;
+        transform.parent = Cam.transform;
         
         // The source is created in Start, so clip and loop flag must be set by the caller before
         // the first frame.
-        _Audio = base.gameObject.AddComponent<AudioSource>();
+        _Audio = gameObject.AddComponent<AudioSource>();
         _Audio.loop = _bLoop;
         _Audio.playOnAwake = false;                 // 실행시 자동으로 플레이하지 않음
         _Audio.clip = _TargetClip;

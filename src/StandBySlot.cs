@@ -129,8 +129,7 @@ public class StandBySlot : MonoBehaviour
         slotOpenEffect_.SetActive(true);
 
         // Open effect stays for 2 seconds, longer than the 1 second tube fade.
-        Sequence seq = DOTween.Sequence();
-        seq.AppendInterval(2f).OnComplete(() =>
+        DOTween.Sequence().AppendInterval(2f).OnComplete(() =>
         {
             slotOpenEffect_.SetActive(false);
         });
