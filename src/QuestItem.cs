@@ -53,7 +53,7 @@ public class QuestItem : MonoBehaviour
 
     public bool UpdateQuestItem()
     {
-        bool flag = false;
+        bool isClaimable = false;
         AchievementData achieveInfo = GameDataManager.Instance.CurrentAchievement;
 
         int questCount = 0;
@@ -90,9 +90,8 @@ public class QuestItem : MonoBehaviour
             for (int i = 0; i < disable_.Length; i++)
             {
                 disable_[i].SetActive(false);
-                // flag reports a claimable quest; it is only set when disable_ has at least one
-                // element.
-                flag = true;
+                // Only set when disable_ has at least one element.
+                isClaimable = true;
             }
         }
 
@@ -140,21 +139,21 @@ public class QuestItem : MonoBehaviour
 
         for (int i = 0; i < btnGroup_.Length; i++)
         {
-            bool flsg = false;
+            bool isActive = false;
             // rewardType_ is 1-based: type 1 shows button 0, type 2 shows button 1.
             if (questInfo_.rewardType_ - 1 == i)
             {
-                flsg = true;
+                isActive = true;
             }
             
-            btnGroup_[i].SetActive(flsg);                
+            btnGroup_[i].SetActive(isActive);                
         }
 
         for (int i = 0; i < rewardText_.Length; i++)
         {
             rewardText_[i].text = questInfo_.rewardCount_.ToString();
         }
-        return flag;
+        return isClaimable;
     }
 
     public void OnClickQuestItem()
@@ -269,176 +268,176 @@ public class QuestItem : MonoBehaviour
     /// </summary>
     private void CheckQuestAhievement()
     {
-        int temp = GameDataManager.Instance.CurrentAchievement.achiveSuccessCount_[questInfo_.group_ - 1];
+        int successCount = GameDataManager.Instance.CurrentAchievement.achiveSuccessCount_[questInfo_.group_ - 1];
 
         if (questInfo_.group_ == 1)
         {
-            if (temp == 1)
+            if (successCount == 1)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie1Level4, 100f);
             }
-            else if (temp == 2)
+            else if (successCount == 2)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie2Level4, 100f);
             }
-            else if (temp == 3)
+            else if (successCount == 3)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie3Level4, 100f);
             }
-            else if (temp == 4)
+            else if (successCount == 4)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie4Level4, 100f);
             }
-            else if (temp == 5)
+            else if (successCount == 5)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie5Level4, 100f);
             }
         }
         else if (questInfo_.group_ == 2)
         {
-            if (temp == 1)
+            if (successCount == 1)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie1Level7, 100f);
             }
-            else if (temp == 2)
+            else if (successCount == 2)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie2Level7, 100f);
             }
-            else if (temp == 3)
+            else if (successCount == 3)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie3Level7, 100f);
             }
-            else if (temp == 4)
+            else if (successCount == 4)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie4Level7, 100f);
             }
-            else if (temp == 5)
+            else if (successCount == 5)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie5Level7, 100f);
             }
         }
         else if (questInfo_.group_ == 3)
         {
-            if (temp == 1)
+            if (successCount == 1)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie1Level11, 100f);
             }
-            else if (temp == 2)
+            else if (successCount == 2)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie2Level11, 100f);
             }
-            else if (temp == 3)
+            else if (successCount == 3)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie3Level11, 100f);
             }
-            else if (temp == 4)
+            else if (successCount == 4)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie4Level11, 100f);
             }
-            else if (temp == 5)
+            else if (successCount == 5)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie5Level11, 100f);
             }
         }
         else if (questInfo_.group_ == 4)
         {
-            if (temp == 1)
+            if (successCount == 1)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie1Level15, 100f);
             }
-            else if (temp == 2)
+            else if (successCount == 2)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie2Level15, 100f);
             }
-            else if (temp == 3)
+            else if (successCount == 3)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie3Level15, 100f);
             }
-            else if (temp == 4)
+            else if (successCount == 4)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie4Level15, 100f);
             }
-            else if (temp == 5)
+            else if (successCount == 5)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie5Level15, 100f);
             }
         }
         else if (questInfo_.group_ == 5)
         {
-            if (temp == 1)
+            if (successCount == 1)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie1Level19, 100f);
             }
-            else if (temp == 2)
+            else if (successCount == 2)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie2Level19, 100f);
             }
-            else if (temp == 3)
+            else if (successCount == 3)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie3Level19, 100f);
             }
-            else if (temp == 4)
+            else if (successCount == 4)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie4Level19, 100f);
             }
-            else if (temp == 5)
+            else if (successCount == 5)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie5Level19, 100f);
             }
         }
         else if (questInfo_.group_ == 6)
         {
-            if (temp == 1)
+            if (successCount == 1)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie1Level23, 100f);
             }
-            else if (temp == 2)
+            else if (successCount == 2)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie2Level23, 100f);
             }
-            else if (temp == 3)
+            else if (successCount == 3)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie3Level23, 100f);
             }
-            else if (temp == 4)
+            else if (successCount == 4)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie4Level23, 100f);
             }
         }
         else if (questInfo_.group_ == 7)
         {
-            if (temp == 1)
+            if (successCount == 1)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie1Level27, 100f);
             }
-            else if (temp == 2)
+            else if (successCount == 2)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie2Level27, 100f);
             }
-            else if (temp == 3)
+            else if (successCount == 3)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie3Level27, 100f);
             }
-            else if (temp == 4)
+            else if (successCount == 4)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie4Level27, 100f);
             }
         }
         else if (questInfo_.group_ == 8)
         {
-            if (temp == 1)
+            if (successCount == 1)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie1Level30, 100f);
             }
-            else if (temp == 2)
+            else if (successCount == 2)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie2Level30, 100f);
             }
-            else if (temp == 3)
+            else if (successCount == 3)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie3Level30, 100f);
             }
-            else if (temp == 4)
+            else if (successCount == 4)
             {
                 TORREREN_AppHelper.Instance.GPGS_AGC_UnlockAchievement(Achievement.ACHI_ID.Achievement_Zombie4Level30, 100f);
             }

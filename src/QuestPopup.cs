@@ -57,9 +57,9 @@ public class QuestPopup : MonoBehaviour
 		// less than 24 hours have passed.
 		DateTime curDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
 		DateTime quitDate = new DateTime(GameDataManager.Instance.QuitDateTime.Year, GameDataManager.Instance.QuitDateTime.Month, GameDataManager.Instance.QuitDateTime.Day);
-		TimeSpan timeCuz = curDate - quitDate;
+		TimeSpan dateGap = curDate - quitDate;
 		//날짜가 변경되었을 경우
-		if (timeCuz.Days >= 1)
+		if (dateGap.Days >= 1)
 		{
 			// A quit date with a year before 2018 is treated as never set, and daily counts are
 			// not wiped for it.
@@ -165,20 +165,20 @@ public class QuestPopup : MonoBehaviour
 	/// </summary>
 	public bool IsQuestComplete()
 	{
-		bool isBool = false;
+		bool isComplete = false;
 		for (int i = 0; i < questItemList_.Count; ++i)
 		{
 			var questData = questItemList_[(QUEST_TYPE)(i + 1)];
 			for (int j = 0; j < questData.Count; ++j)
 			{
-				isBool = questData[j + 1].UpdateQuestItem();
-				if (isBool)
+				isComplete = questData[j + 1].UpdateQuestItem();
+				if (isComplete)
 				{
-					return isBool;
+					return isComplete;
 				}
 			}
 		}
-		return isBool;
+		return isComplete;
 	}
 
 	/// <summary>
