@@ -129,8 +129,8 @@ public class ShopItem : MonoBehaviour
             // while the offer is shown.
             if (GameDataManager.Instance.freeActor_ && (shopActorData_.grade_ == GameDataManager.Instance.GetActorInformationData(GameDataManager.Instance.CurrentMaxActorGrade).adsBuyLv_))
             {
-                var Ads_View_Result = string.Format("D{0:0}_BuyZombie_Ads_View", GameDataManager.Instance.RetentionCount);
-                StateManager.instance_.TrackingEvent(Ads_View_Result);
+                var eventName = string.Format("D{0:0}_BuyZombie_Ads_View", GameDataManager.Instance.RetentionCount);
+                StateManager.instance_.TrackingEvent(eventName);
 
                 ItemButtonSetup((int)BUTTON_GROUP.ADS);
             }
@@ -197,8 +197,8 @@ public class ShopItem : MonoBehaviour
             for (int i = 0; i < buyGold_.Length; i++)
             {
                 string unitString = string.Empty;
-                string _goldRows = Defines.Utils.TranslateGoldWrite(itemBuyGold_, ref unitString);
-                buyGold_[i].text = string.Format("{0}{1}", _goldRows, unitString);
+                string _goldText = Defines.Utils.TranslateGoldWrite(itemBuyGold_, ref unitString);
+                buyGold_[i].text = string.Format("{0}{1}", _goldText, unitString);
             }
         }
 
@@ -318,8 +318,8 @@ public class ShopItem : MonoBehaviour
 
                 GameDataManager.Instance.CurrentPlayerGem -= itemBuyGold_;
             }
-            var Buy_Zombie_Result = string.Format("D{0:0}_BuyZombie", GameDataManager.Instance.RetentionCount);
-            StateManager.instance_.TrackingEvent(Buy_Zombie_Result, "Level", shopActorData_.grade_);
+            var eventName = string.Format("D{0:0}_BuyZombie", GameDataManager.Instance.RetentionCount);
+            StateManager.instance_.TrackingEvent(eventName, "Level", shopActorData_.grade_);
         }
         else
         {
@@ -339,8 +339,8 @@ public class ShopItem : MonoBehaviour
             if (GOS_AppHelper.Instance.isVideoAdsAble)
             {
 
-                var Ads_Click_Result = string.Format("D{0:0}_BuyZombie_Ads_Click", GameDataManager.Instance.RetentionCount);
-                StateManager.instance_.TrackingEvent(Ads_Click_Result);
+                var eventName = string.Format("D{0:0}_BuyZombie_Ads_Click", GameDataManager.Instance.RetentionCount);
+                StateManager.instance_.TrackingEvent(eventName);
 
                 // The offer is used up when the ad starts, whatever the ad result.
                 ItemButtonSetup((int)BUTTON_GROUP.BUY);
@@ -361,8 +361,8 @@ public class ShopItem : MonoBehaviour
                         {
                             GameUIManager.Instance_.CommonActorRewardPopup(shopActorData_);
                         });
-                        Ads_Click_Result = string.Format("D{0:0}_BuyZombie", GameDataManager.Instance.RetentionCount);
-                        StateManager.instance_.TrackingEvent(Ads_Click_Result, "Level", shopActorData_.grade_);
+                        eventName = string.Format("D{0:0}_BuyZombie", GameDataManager.Instance.RetentionCount);
+                        StateManager.instance_.TrackingEvent(eventName, "Level", shopActorData_.grade_);
                     }
                 });
             }
@@ -424,9 +424,9 @@ public class ShopItem : MonoBehaviour
                 }
             }
 
-            string rows = Defines.Utils.TranslateGoldWrite(_gold, ref unit);
+            string goldText = Defines.Utils.TranslateGoldWrite(_gold, ref unit);
 
-            _text.text = string.Format("{0}{1}", rows, unit);
+            _text.text = string.Format("{0}{1}", goldText, unit);
         }
 
         yield return null;

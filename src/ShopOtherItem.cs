@@ -84,8 +84,8 @@ public class ShopOtherItem : MonoBehaviour
             totalWarpCount_ *= shopInfo_.productCount_;
 
             string unit = string.Empty;
-            string rows = Defines.Utils.TranslateGoldWrite(totalWarpCount_, ref unit);
-            description_.text = rows + unit;
+            string goldText = Defines.Utils.TranslateGoldWrite(totalWarpCount_, ref unit);
+            description_.text = goldText + unit;
 
             for (int i = 0; i < btnPrice_.Length; i++)
             {
@@ -129,11 +129,11 @@ public class ShopOtherItem : MonoBehaviour
             levelText_.text = string.Format("lv.{0}",  itemLevel_ );
 
             string unit = string.Empty;
-            string rows = Defines.Utils.TranslateGoldWrite(shopInfo_.buyPrice_, ref unit);
+            string goldText = Defines.Utils.TranslateGoldWrite(shopInfo_.buyPrice_, ref unit);
 
             for (int i = 0; i < btnPrice_.Length; i++)
             {
-                btnPrice_[i].text = rows + unit;
+                btnPrice_[i].text = goldText + unit;
             }
 
             // Only the next level can be bought (group 0); owned levels use group 2 and later ones
@@ -157,11 +157,11 @@ public class ShopOtherItem : MonoBehaviour
             levelText_.text = string.Format("lv.{0}",  itemLevel_ );
 
             string unit = string.Empty;
-            string rows = Defines.Utils.TranslateGoldWrite(shopInfo_.buyPrice_, ref unit);
+            string goldText = Defines.Utils.TranslateGoldWrite(shopInfo_.buyPrice_, ref unit);
 
             for (int i = 0; i < btnPrice_.Length; i++)
             {
-                btnPrice_[i].text = rows + unit;
+                btnPrice_[i].text = goldText + unit;
             }
 
             for (int i = 0; i < discountDescription_.Length; i++)
@@ -259,9 +259,9 @@ public class ShopOtherItem : MonoBehaviour
 
             GameUIManager.Instance_.CommonRewardPopup(Defines.REWARD_TYPE.WORKINGLEVEL);
 
-            var Active_Result = string.Format("D{0:0}_BuyWorkingline", GameDataManager.Instance.RetentionCount);
+            var eventName = string.Format("D{0:0}_BuyWorkingline", GameDataManager.Instance.RetentionCount);
             // The event reports the level after the upgrade.
-            StateManager.instance_.TrackingEvent(Active_Result, "Level", GameDataManager.Instance.CurrentPlayerWorkingLevel);
+            StateManager.instance_.TrackingEvent(eventName, "Level", GameDataManager.Instance.CurrentPlayerWorkingLevel);
         }
         else
         {
@@ -286,8 +286,8 @@ public class ShopOtherItem : MonoBehaviour
 
             GameUIManager.Instance_.CommonRewardPopup(Defines.REWARD_TYPE.DISCOUNT);
 
-            var Active_Result = string.Format("D{0:0}_Discount", GameDataManager.Instance.RetentionCount);
-            StateManager.instance_.TrackingEvent(Active_Result, "Level", GameDataManager.Instance.CurrentPlayerDiscountLevel);
+            var eventName = string.Format("D{0:0}_Discount", GameDataManager.Instance.RetentionCount);
+            StateManager.instance_.TrackingEvent(eventName, "Level", GameDataManager.Instance.CurrentPlayerDiscountLevel);
         }
         else
         {
