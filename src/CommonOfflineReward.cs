@@ -25,9 +25,9 @@ public class CommonOfflineReward : MonoBehaviour
             rewardGold_ += _track[i].ActorInfo.enegy_Sec_ * _totalSec;
         }
 
-        string _result = string.Empty;
-        string _str = Utils.TranslateGoldWrite(rewardGold_, ref _result);
-        rewardGoldText_.text = string.Format("+{0}{1}", _str, _result);
+        string _unit = string.Empty;
+        string _gold = Utils.TranslateGoldWrite(rewardGold_, ref _unit);
+        rewardGoldText_.text = string.Format("+{0}{1}", _gold, _unit);
     }
 
     public void OnClickAdsReward()

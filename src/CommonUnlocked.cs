@@ -96,11 +96,11 @@ public class CommonUnlocked : MonoBehaviour
         if(_data.unlockedReward_ > 0)
         {
             rewardObj_.SetActive(true);
-            // TranslateGoldWrite returns the number part and writes the unit suffix into temp;
+            // TranslateGoldWrite returns the number part and writes the unit suffix into unit;
             // both are joined for display.
-            string temp = string.Empty;
-            string timeStr = Utils.TranslateGoldWrite(_data.unlockedReward_, ref temp);
-            rewardText_.text = timeStr + temp;
+            string unit = string.Empty;
+            string rewardStr = Utils.TranslateGoldWrite(_data.unlockedReward_, ref unit);
+            rewardText_.text = rewardStr + unit;
         }
 
         // Close buttons stay hidden for one second after opening so the popup is not dismissed

@@ -7,9 +7,9 @@ public class EndGold : MonoBehaviour
     public void GoldVisible(double _gold)
     {
         string goldNotation = string.Empty;
-        string goldPerSecondText = Defines.Utils.TranslateGoldWrite(_gold, ref goldNotation);
+        string goldAmountText = Defines.Utils.TranslateGoldWrite(_gold, ref goldNotation);
 
-        goldText_.text = "+" + goldPerSecondText + goldNotation;
+        goldText_.text = "+" + goldAmountText + goldNotation;
         gameObject.SetActive(true);
     }
 

@@ -471,9 +471,9 @@ public class GameDataManager : MonoBehaviour
             playerLv = 40;
         }
         //10단위의 이하는 몫으로 처리한다.
-        int tmepLevel = playerLv / 10;
+        int levelGroup = playerLv / 10;
 
-        List<Defines.PlayerLevelData> dataList = playerLevelList_.FindAll(c => tmepLevel == ( c.accountLv_ / 10) && c.maxOffReward_ > 0);
+        List<Defines.PlayerLevelData> dataList = playerLevelList_.FindAll(c => levelGroup == ( c.accountLv_ / 10) && c.maxOffReward_ > 0);
 
         return dataList;
     }

@@ -204,8 +204,8 @@ public class GameUIManager : MonoBehaviour
         string currentGem = Utils.TranslateGoldWrite(GameDataManager.Instance.CurrentPlayerGem, ref unit);
         currentGem_.text = currentGem + unit;
         //골드 라벨 셋팅
-        currentGem = Utils.TranslateGoldWrite(GameDataManager.Instance.CurrentPlayerGold, ref unit);
-        currentGold_.text = currentGem + unit;
+        string currentGold = Utils.TranslateGoldWrite(GameDataManager.Instance.CurrentPlayerGold, ref unit);
+        currentGold_.text = currentGold + unit;
         currentTopGoldBox_.enabled = false;
         //하단 구매 버튼 셋팅
         ActorData quickActor = GameDataManager.Instance.GetActorInformationData(1);

@@ -82,10 +82,10 @@ public class RewardPopup : MonoBehaviour
 		RewardTypeDisplayProcess();
 	}
 
-	public void RewardOpen(Defines.REWARD_TYPE _eType, double _level)
+	public void RewardOpen(Defines.REWARD_TYPE _eType, double _count)
 	{
 		rewardType = _eType;
-		rewardGoods_ = _level;
+		rewardGoods_ = _count;
 		CommonOpenPopup();
 		RewardTypeDisplayProcess();
 	}
@@ -98,9 +98,9 @@ public class RewardPopup : MonoBehaviour
 		this.transform.DOScale(CommonValue.DIRECTION_POPUP_SCALE, CommonValue.DIRECTION_POPUP_TIME).SetEase(GameManager.Instance_.GetAnimationCurve);
 	}
 
-	public void AddPopupReward(Defines.REWARD_TYPE _eType, double _level)
+	public void AddPopupReward(Defines.REWARD_TYPE _eType, double _count)
 	{
-		popupRewardAfter_.Add(_eType, _level);
+		popupRewardAfter_.Add(_eType, _count);
 	}
 
 	public void OnClickBtnDown(GameObject _gameObject)

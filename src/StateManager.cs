@@ -85,9 +85,9 @@ public class StateManager : MonoBehaviour
     // Device By Canvas RectTransform Setting ScreenSpace - OverLay 
     public void SetResolutionUISetting(RectTransform _trans, bool _top = false)
     {
-        float usePhone = (float)Screen.width / (float)Screen.height;
+        float screenRatio = (float)Screen.width / (float)Screen.height;
 
-        if(usePhone < 0.51f)
+        if(screenRatio < 0.51f)
         {
             float useYPos = 140;
 
