@@ -167,9 +167,9 @@ public class GameDataManager : MonoBehaviour
 
         set {
             player_.freeLuckydrawCount_ = value;
-            if (player_.freeLuckydrawCount_ > 3)
+            if (player_.freeLuckydrawCount_ > Defines.CommonValue.MAX_WATCH_SLOT_COUNT)
             {
-                player_.freeLuckydrawCount_ = 3;
+                player_.freeLuckydrawCount_ = Defines.CommonValue.MAX_WATCH_SLOT_COUNT;
             }
         }
     }
@@ -663,7 +663,7 @@ public class GameDataManager : MonoBehaviour
     // 럭키드로우 x3 동안 8시간 체크를 한다.남은 시간에 대한 제어.
     public bool LuckydrawTime()
     {
-        if(FreeLuckydrawCount >= 3)
+        if(FreeLuckydrawCount >= Defines.CommonValue.MAX_WATCH_SLOT_COUNT)
         {
             return false;
         }

@@ -48,7 +48,7 @@ namespace Defines
         public int currentMaxActor_ = 1;
         public int workinglineLevel_ = 0;
         public int discountLevel_ = 0;
-        public int freeLuckydrawCount_ = 3;
+        public int freeLuckydrawCount_ = CommonValue.MAX_WATCH_SLOT_COUNT;
         public int interad_ = 3;            // overwritten by the app config
         public int bonusGoldenTube_ = 0;
         public int guideStep_ = 0;
