@@ -445,10 +445,8 @@ public class GameManager : MonoBehaviour
                     {
                         fActorCreateTime_ = Time.time;  //생성 했을때 타이머를 다시 지정한다.15 ~ 30 초 사이
                         // The int overload of Random.Range excludes the maximum, so the next delay
-                        // is a whole number from 15 to 29 seconds. MAX_SLOT_COUNT (15) is reused
-                        // here as the lower bound, so changing the slot count also changes this
-                        // delay.
-                        ActorCreateKeepTime_ = Random.Range(MAX_SLOT_COUNT, 30);
+                        // is a whole number from 15 to 29 seconds.
+                        ActorCreateKeepTime_ = Random.Range(15, 30);
                     }
                 }
             }
