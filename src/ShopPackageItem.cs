@@ -5,10 +5,6 @@ public class ShopPackageItem : MonoBehaviour
 {
     private Defines.ShopItemData  shopInfo_;
 
-	public ShopPackageItem()
-	{
-	}
-
     public void SetShopItemData(Defines.ShopItemData _shopInfo) 
     {
         shopInfo_ = _shopInfo;

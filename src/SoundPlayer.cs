@@ -60,10 +60,6 @@ public class SoundPlayer : MonoBehaviour
         }
     }
 
-    ~SoundPlayer()
-    {
-    }
-
     // 중단여부
     public void SetStop()
     {
