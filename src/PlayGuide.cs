@@ -135,16 +135,16 @@ public class PlayGuide : MonoBehaviour
         if (GameDataManager.Instance.GuideStep == 1)
             GameUIManager.Instance_.OnClickZombieCreate();
 
-        int temp = GameManager.Instance_.StandBySlotActorCount;
+        int standByCount = GameManager.Instance_.StandBySlotActorCount;
 
         // One actor in standby means the first purchase; the guide only advances once two are
         // waiting.
-        if (temp == 1)
+        if (standByCount == 1)
         {
             StateManager.instance_.TrackingEvent("D0_Guide_FirstBuy");
         }
 
-        if (temp >= 2)
+        if (standByCount >= 2)
         {
             GameDataManager.Instance.GuideStep = 2;
             guidePhase1Page_[1].SetActive(false);
